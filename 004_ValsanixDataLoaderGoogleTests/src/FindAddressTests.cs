@@ -746,7 +746,7 @@ namespace Valsanix.DataLoader.Google.Tests
                 {
                     DestinationId = route.DestinationId,
                     OriginID = route.OriginId,
-                    Length = weight == Db.Model.WeightMode.Time ? measure.Duration : measure.Distance
+                    Length = weight == Db.Model.WeightMode.Duration ? measure.Duration : measure.Distance
 
                 });
             }
@@ -810,7 +810,7 @@ namespace Valsanix.DataLoader.Google.Tests
         public async Task FieldMatrixForAlgorytmsTest()
         {
 
-            MatrixRoute result = await GetMatrixRoute(@"C:\data\Test_Db_Nemazat.json", Db.Model.TravelMode.Driving, Db.Model.WeightMode.Time);
+            MatrixRoute result = await GetMatrixRoute(@"C:\data\Test_Db_Nemazat.json", Db.Model.TravelMode.Driving, Db.Model.WeightMode.Duration);
 
             Assert.AreEqual(result.placeIDs[3], 4);
             Assert.AreEqual(result.placeIDs.Count(), 5);
@@ -827,7 +827,7 @@ namespace Valsanix.DataLoader.Google.Tests
         public async Task RandomSPAlgoritmTest()
         {
 
-            MatrixRoute result = await GetMatrixRoute(@"C:\data\Test_Db_Nemazat.json", Db.Model.TravelMode.Driving, Db.Model.WeightMode.Time);
+            MatrixRoute result = await GetMatrixRoute(@"C:\data\Test_Db_Nemazat.json", Db.Model.TravelMode.Driving, Db.Model.WeightMode.Duration);
 
 
 
@@ -838,33 +838,33 @@ namespace Valsanix.DataLoader.Google.Tests
         [TestMethod]
         public async Task GetRouteLenght()
         {
-            MatrixRoute Zoo1 = await GetMatrixRoute(@"C:\data\FinalDb.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Time);
+            MatrixRoute Zoo1 = await GetMatrixRoute(@"C:\data\FinalDb.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Duration);
             int Priklad1 = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 1, 9, 14, 3, 21 }, Zoo1.matrixRoute);
             Debug.WriteLine($"Prijkald 1 je o délce {Priklad1 / 60} minut");
 
-            MatrixRoute Zoo1_Opt = await GetMatrixRoute(@"C:\data\FinalDb.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Time);
+            MatrixRoute Zoo1_Opt = await GetMatrixRoute(@"C:\data\FinalDb.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Duration);
             int Priklad1Opt = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 1, 14, 9, 3, 21 }, Zoo1_Opt.matrixRoute);
             Debug.WriteLine($"Prijkald 1 Optimaluzovaný je o délce {Priklad1Opt / 60} minut");
 
 
-            MatrixRoute Zoo2 = await GetMatrixRoute(@"C:\data\FinalDb.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Time);
+            MatrixRoute Zoo2 = await GetMatrixRoute(@"C:\data\FinalDb.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Duration);
             int Priklad2 = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 1, 9, 3, 11, 21 }, Zoo2.matrixRoute);
             Debug.WriteLine($"Prijkald 2 je o délce {Priklad2 / 60} minut");
 
-            MatrixRoute Occ1 = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Driving, Db.Model.WeightMode.Time);
+            MatrixRoute Occ1 = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Driving, Db.Model.WeightMode.Duration);
             int Priklad3 = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 1, 14, 9, 3, 15, 18, 21 }, Occ1.matrixRoute);
             Debug.WriteLine($"Prijkald 3 je o délce {Priklad3 / 60} minut");
 
 
-            MatrixRoute Occ2 = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Time);
+            MatrixRoute Occ2 = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Duration);
             int Priklad4 = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 1, 2, 14, 9, 3, 18, 21 }, Occ2.matrixRoute);
             Debug.WriteLine($"Prijkald 4 je o délce {Priklad4 / 60} minut");
 
-            MatrixRoute Occ2Opt = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Time);
+            MatrixRoute Occ2Opt = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Duration);
             int Priklad4Opt = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 1, 2, 9, 14, 3, 18, 21 }, Occ2Opt.matrixRoute);
             Debug.WriteLine($"Prijkald 4 optimalizovaný je o délce {Priklad4Opt / 60} minut");
 
-            MatrixRoute Occ3 = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Time);
+            MatrixRoute Occ3 = await GetMatrixRoute(@"C:\data\DbBefere.json", Db.Model.TravelMode.Transit, Db.Model.WeightMode.Duration);
             int Priklad5 = new Tsp2_OptAlgorithm().GetFullRouteLength(new List<int>() { 0, 20, 14, 3, 15, 21 }, Occ3.matrixRoute);
             Debug.WriteLine($"Prijkald 5 je o délce {Priklad5 / 60} minut");
         }

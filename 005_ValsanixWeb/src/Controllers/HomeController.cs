@@ -46,7 +46,7 @@ namespace Valsanix.Web.Controllers
                     Value = d.Mode.ToString(), Icon = d.WeightIcon, RouteWeightText = d.WeightText
                 }).ToList(),
                 RouteWeightValue = WeightMode.Duration.ToString(),
-                TravelModeValue = TravelMode.Drive.ToString()
+                TravelModeValue = TravelMode.Driving.ToString()
             };
 
             // Place ids ticked by default on the form. Each id is looked up with SingleOrDefault,

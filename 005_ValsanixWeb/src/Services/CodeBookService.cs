@@ -15,25 +15,25 @@ namespace Valsanix.Web.Services
         {
             new TravelMode
             {
-                Travel = Valsanix.Db.Model.TravelMode.Auto,
+                Travel = Valsanix.Db.Model.TravelMode.Driving,
                 TravelText = "Autem",
                 TravelIcon = "fas fa-car"
             },
             new TravelMode
             {
-                Travel = Valsanix.Db.Model.TravelMode.PublicTransport,
+                Travel = Valsanix.Db.Model.TravelMode.Transit,
                 TravelText = "Veřejnou dopravou",
                 TravelIcon = "fas fa-bus"
             },
             new TravelMode
             {
-                Travel = Valsanix.Db.Model.TravelMode.Bike,
+                Travel = Valsanix.Db.Model.TravelMode.Bicycling,
                 TravelText = "Na kole",
                 TravelIcon = "fas fa-bicycle"
             },
             new TravelMode
             {
-                Travel = Valsanix.Db.Model.TravelMode.Walk,
+                Travel = Valsanix.Db.Model.TravelMode.Walking,
                 TravelText = "Pěšky",
                 TravelIcon = "fas fa-walking"
             },
