@@ -121,11 +121,9 @@ namespace Valsanix.Web.Services
                         (route?.OriginId == _dbContext.Places.SingleOrDefault(d => d.EndCity)?.Id &&
                         route?.DestinationId == _dbContext.Places.SingleOrDefault(d => d.Default).Id))
                     {
-                        // The leg between the default place and the end city is shown as zero.
-                        // This writes into the shared database measure, so the next GetLength call
-                        // on that route also sees zero.
-                        measure.Distance = 0;
-                        measure.Duration = 0;
+                        // The leg between the default place and the end city is shown as zero,
+                        // through a new measure, so the database's measure keeps its values.
+                        measure = new Measure();
                     }
 
                     listRoutes.Add(new ResultRoute.Route
