@@ -58,8 +58,8 @@ namespace Valsanix.TSPAlgorithm
                     approximationMatrix[i, j] = matrixRoute.matrixRoute[i, j];
 
                     // Attractiveness is inverse distance scaled by 1,500,000; a zero-length edge
-                    // such as the start-end edge gives infinity.
-                    if (i != j) approximationMatrix[i, j] = approximationFactor / matrixRoute.matrixRoute[i, j];
+                    // such as the start-end edge counts as length 1, the largest finite value.
+                    if (i != j) approximationMatrix[i, j] = approximationFactor / (matrixRoute.matrixRoute[i, j] == 0 ? 1 : matrixRoute.matrixRoute[i, j]);
                 }
             }
 
