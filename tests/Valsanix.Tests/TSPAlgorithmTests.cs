@@ -26,7 +26,7 @@ namespace Valsanix.Tests
             return new MatrixRoute(input);
         }
 
-        private static void AssertRoute(TSPAlgorithmCompute algorithm, int? endPlaceID)
+        private static RouteTSPResult AssertRoute(TSPAlgorithmCompute algorithm, int? endPlaceID)
         {
             var matrix = Matrix(endPlaceID);
             var result = algorithm.ComputeTSPRoute(matrix);
@@ -37,6 +37,7 @@ namespace Valsanix.Tests
             var places = endPlaceID.HasValue ? route : route.Take(route.Count - 1).ToList();
             CollectionAssert.AreEquivalent(new[] { 0, 1, 2, 3, 4, 5 }, places, algorithm.Name);
             Assert.AreEqual(algorithm.CalculateRouteLength(matrix, route), result.Length, algorithm.Name);
+            return result;
         }
 
         [TestMethod]
@@ -89,6 +90,16 @@ namespace Valsanix.Tests
         {
             AssertRoute(new TSPAlgorithmGreedy(), null);
             AssertRoute(new TSPAlgorithmGreedy(), 5);
+        }
+
+        [TestMethod]
+        public void AntColonyFindsTheExactLengthWithAndWithoutAnEndPlace()
+        {
+            foreach (var endPlaceID in new int?[] { 5, null })
+            {
+                var exact = new TSPAlgorithmExact().ComputeTSPRoute(Matrix(endPlaceID));
+                Assert.AreEqual(exact.Length, AssertRoute(new TSPAlgorithmAntColony(), endPlaceID).Length);
+            }
         }
 
         [TestMethod]
