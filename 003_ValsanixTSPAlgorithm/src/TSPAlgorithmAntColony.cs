@@ -181,7 +181,7 @@ namespace Valsanix.TSPAlgorithm
 
                 for (int j = 0; j < citiesCount; j++)
                 {
-                    if (probabilityArray.Sum() < random || sum == Double.NaN)
+                    if (probabilityArray.Sum() < random || Double.IsNaN(sum))
                         Debugger.Break();
 
                     int secondCityPathEnd = j;
@@ -189,9 +189,9 @@ namespace Valsanix.TSPAlgorithm
                         continue;
 
                     sum += probabilityArray[secondCityPathEnd];
-                    // The last column is taken even if rounding leaves the running sum just below
-                    // the random value.
-                    if (sum >= random || (j + 1 == citiesCount))
+                    // The last unvisited column is taken even if rounding or NaN leaves the running
+                    // sum below the random value.
+                    if (sum >= random || Enumerable.Range(j + 1, citiesCount - j - 1).All(path.Contains))
                     {
                         path.Add(secondCityPathEnd);
                         break;
@@ -227,7 +227,7 @@ namespace Valsanix.TSPAlgorithm
                 double delta = Q / ALg; // new quantity
                 delta = Math.Pow(delta, 3);
                 if (currentBestlengthOfRoute == ALg && optimize)
-                    delta *= antPaths.Count() / 8;
+                    delta *= Math.Max(1, antPaths.Count() / 8);
 
                 for (int pathIndex = 0; pathIndex < ant.Count; pathIndex++) //all possible paths
                 {

@@ -181,7 +181,7 @@ namespace Valsanix.TSPAlgorithm
             // The length is the sum of all n edges, including the closing one.
             var result = new RouteTSPResult()
             {
-                AddressisRoute = loopingRoute,
+                AddressisRoute = GetRightOrderOFPlaceID(loopingRoute, matrixRoute.DefaultPlaceID, matrixRoute.EndPlaceID),
                 Length = satisfiedRoutesIndex.Sum(d => d.RouteLentght),
                 TimeCalculation = watch.ElapsedMilliseconds,
                

@@ -66,9 +66,9 @@ namespace Valsanix.TSPAlgorithm
                 // From home or end, a zero-distance hop to another place is skipped while fewer
                 // than two of home and end are on the route.
                 if (distanceToPlace == 0 
-                    && (indexRoute.Peek() == matrixRoute.DefaultPlaceID || indexRoute.Peek() == matrixRoute.EndPlaceID)
-                    && indexRoute.Where(d=> d == matrixRoute.DefaultPlaceID || d == matrixRoute.EndPlaceID).Count() < 2
-                    && i != matrixRoute.DefaultPlaceID && i != matrixRoute.EndPlaceID
+                    && (matrixRoute.placeIDs[indexRoute.Peek()] == matrixRoute.DefaultPlaceID || matrixRoute.placeIDs[indexRoute.Peek()] == matrixRoute.EndPlaceID)
+                    && indexRoute.Where(d=> matrixRoute.placeIDs[d] == matrixRoute.DefaultPlaceID || matrixRoute.placeIDs[d] == matrixRoute.EndPlaceID).Count() < 2
+                    && matrixRoute.placeIDs[i] != matrixRoute.DefaultPlaceID && matrixRoute.placeIDs[i] != matrixRoute.EndPlaceID
                 ) 
                 { 
                     isnotNotDefaultOrEnd = true;

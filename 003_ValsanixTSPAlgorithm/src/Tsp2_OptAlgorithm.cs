@@ -30,10 +30,11 @@ namespace Valsanix.TSPAlgorithm
             Stopwatch stopWatch = new Stopwatch();
             stopWatch.Start();
 
-            // A closing repeat of the start place is dropped so the list holds each place once as
-            // a cyclic tour.
-            if (inputRoute.AddressisRoute.Last() == matrixRoute.DefaultPlaceID) inputRoute.AddressisRoute.RemoveAt(inputRoute.AddressisRoute.Count - 1);
-            var currentRoute = GetIndexRouteFromIdsRoute(inputRoute.AddressisRoute, matrixRoute.placeIDs).ToList();
+            // A closing repeat of the start place is dropped from a copy, so the list holds each
+            // place once as a cyclic tour and the caller's route stays whole.
+            var addressisRoute = inputRoute.AddressisRoute.ToList();
+            if (addressisRoute.Last() == matrixRoute.DefaultPlaceID) addressisRoute.RemoveAt(addressisRoute.Count - 1);
+            var currentRoute = GetIndexRouteFromIdsRoute(addressisRoute, matrixRoute.placeIDs).ToList();
 
             var twoRoutes = new List<TwoRoutes>();
             // Gap i between the two swapped edges runs from 1 to floor((n - 2) / 2); with 3 places

@@ -17,23 +17,23 @@ namespace Valsanix.Tests
         private static int Distance(int i, int j) =>
             (int)Math.Round(Math.Sqrt(Math.Pow(Points[i].X - Points[j].X, 2) + Math.Pow(Points[i].Y - Points[j].Y, 2)));
 
-        private static MatrixRoute Matrix(int? endPlaceID)
+        private static MatrixRoute Matrix(int? endPlaceID, int defaultPlaceID = 0)
         {
-            var input = new InputAlgorithmRoute { DefaultPlaceID = 0, EndPlaceID = endPlaceID };
+            var input = new InputAlgorithmRoute { DefaultPlaceID = defaultPlaceID, EndPlaceID = endPlaceID };
             for (int i = 0; i < Points.Length; i++)
                 for (int j = i + 1; j < Points.Length; j++)
                     input.InputRoutes.Add(new Route { OriginID = i, DestinationId = j, Length = Distance(i, j) });
             return new MatrixRoute(input);
         }
 
-        private static RouteTSPResult AssertRoute(TSPAlgorithmCompute algorithm, int? endPlaceID)
+        private static RouteTSPResult AssertRoute(TSPAlgorithmCompute algorithm, int? endPlaceID, int defaultPlaceID = 0)
         {
-            var matrix = Matrix(endPlaceID);
+            var matrix = Matrix(endPlaceID, defaultPlaceID);
             var result = algorithm.ComputeTSPRoute(matrix);
             var route = result.AddressisRoute;
 
-            Assert.AreEqual(0, route.First(), algorithm.Name);
-            Assert.AreEqual(endPlaceID ?? 0, route.Last(), algorithm.Name);
+            Assert.AreEqual(defaultPlaceID, route.First(), algorithm.Name);
+            Assert.AreEqual(endPlaceID ?? defaultPlaceID, route.Last(), algorithm.Name);
             var places = endPlaceID.HasValue ? route : route.Take(route.Count - 1).ToList();
             CollectionAssert.AreEquivalent(new[] { 0, 1, 2, 3, 4, 5 }, places, algorithm.Name);
             Assert.AreEqual(algorithm.CalculateRouteLength(matrix, route), result.Length, algorithm.Name);
@@ -83,6 +83,18 @@ namespace Valsanix.Tests
         {
             AssertRoute(new TSPAlgorithmNearestNeighbour(), null);
             AssertRoute(new TSPAlgorithmNearestNeighbour(), 5);
+
+            // Place ids that are not matrix positions, and place 20 at the start place's address.
+            var x = new[] { 0, 0, 0, 100, 100 };
+            var y = new[] { 0, 0, 200, 0, 100 };
+            var input = new InputAlgorithmRoute { DefaultPlaceID = 10, EndPlaceID = 50 };
+            for (int i = 0; i < 5; i++)
+                for (int j = i + 1; j < 5; j++)
+                    input.InputRoutes.Add(new Route { OriginID = 10 * (i + 1), DestinationId = 10 * (j + 1), Length = Math.Abs(x[i] - x[j]) + Math.Abs(y[i] - y[j]) });
+            var route = new TSPAlgorithmNearestNeighbour().ComputeTSPRoute(new MatrixRoute(input)).AddressisRoute;
+            Assert.AreEqual(10, route.First());
+            Assert.AreEqual(50, route.Last());
+            Assert.AreEqual(5, route.Count);
         }
 
         [TestMethod]
@@ -90,6 +102,8 @@ namespace Valsanix.Tests
         {
             AssertRoute(new TSPAlgorithmGreedy(), null);
             AssertRoute(new TSPAlgorithmGreedy(), 5);
+            // The start place is not the first in the place list.
+            AssertRoute(new TSPAlgorithmGreedy(), 3, 2);
         }
 
         [TestMethod]
@@ -100,6 +114,13 @@ namespace Valsanix.Tests
                 var exact = new TSPAlgorithmExact().ComputeTSPRoute(Matrix(endPlaceID));
                 Assert.AreEqual(exact.Length, AssertRoute(new TSPAlgorithmAntColony(), endPlaceID).Length);
             }
+
+            // Only the start and the end place: every tour is their zero-length edge.
+            var input = new InputAlgorithmRoute { DefaultPlaceID = 0, EndPlaceID = 1 };
+            input.InputRoutes.Add(new Route { OriginID = 0, DestinationId = 1, Length = 700 });
+            var pair = new TSPAlgorithmAntColony().ComputeTSPRoute(new MatrixRoute(input));
+            CollectionAssert.AreEqual(new[] { 0, 1 }, pair.AddressisRoute);
+            Assert.AreEqual(0, pair.Length);
         }
 
         [TestMethod]
