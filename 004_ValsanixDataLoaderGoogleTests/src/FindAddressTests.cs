@@ -532,7 +532,7 @@ namespace Valsanix.DataLoader.Google.Tests
                 }
             };
 
-            await GenerateJSON(jsonDb);
+            await GenerateJSON(jsonDb, @"C:\data\DbZOO.json");
         }
 
         [TestMethod]
@@ -708,7 +708,7 @@ namespace Valsanix.DataLoader.Google.Tests
                 }
             };
 
-            await GenerateJSON(jsonDb);
+            await GenerateJSON(jsonDb, @"C:\data\DbBefere.json");
         }
 
 
@@ -757,7 +757,7 @@ namespace Valsanix.DataLoader.Google.Tests
 
         }
 
-        private async Task GenerateJSON(Db.DbContext jsonDb)
+        private async Task GenerateJSON(Db.DbContext jsonDb, string file)
         {
             AddressGoogleServices addressService = new AddressGoogleServices(_googleApiKey, _googleBaseURL);
 
@@ -798,12 +798,12 @@ namespace Valsanix.DataLoader.Google.Tests
                         Id = currentRouteId++,
                         DestinationId = destinations.Single(item => item.AddressGoogleId == routeResult.Destination.OriginalAddress).Id,
                         OriginId = origins.Single(item => item.AddressGoogleId == routeResult.Origin.OriginalAddress).Id,
-                        MeasuresLenght = new List<Db.Model.Measure>() { Walking }
+                        MeasuresLenght = new List<Db.Model.Measure>() { driving, tranzit, Bicycling, Walking }
                     });
                 }
             }
 
-            await jsonDb.SaveToFile(@"C:\data\DbZOO.json");
+            await jsonDb.SaveToFile(file);
         }
 
         [TestMethod()]
