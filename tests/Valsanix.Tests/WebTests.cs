@@ -70,6 +70,12 @@ namespace Valsanix.Tests
             var radios = inputs.Where(d => d["type"] == "radio").Select(d => d["name"] + "=" + d["value"] + (d.ContainsKey("checked") ? "*" : ""));
             CollectionAssert.AreEqual(new[] { "TravelModeValue=Driving*", "TravelModeValue=Transit", "TravelModeValue=Bicycling", "TravelModeValue=Walking",
                 "RouteWeightValue=Duration*", "RouteWeightValue=Distance" }, radios.ToList());
+
+            // A preselected place that is no longer stored is left out.
+            using var site = StartNewSite();
+            ((DbContext)site.Services.GetService(typeof(DbContext))).Places.RemoveAll(d => d.Id == 1);
+            var response = await site.CreateClient().GetAsync("/");
+            Assert.AreEqual(HttpStatusCode.OK, response.StatusCode);
         }
 
         [TestMethod]

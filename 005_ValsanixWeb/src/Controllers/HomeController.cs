@@ -49,12 +49,11 @@ namespace Valsanix.Web.Controllers
                 TravelModeValue = TravelMode.Driving.ToString()
             };
 
-            // Place ids ticked by default on the form. Each id is looked up with SingleOrDefault,
-            // so each must match exactly one stored place.
+            // Place ids ticked by default on the form. An id that is no longer stored is skipped.
             var preselectAddressIds = new List<int> {1, 2, 3, 6, 7, 8, 9, 11, 14, 15, 16, 18,20};
 
             foreach (var id in preselectAddressIds) {
-                model.Addresses.SingleOrDefault(d => d.Id == id).Selected = true;
+                model.Addresses.SingleOrDefault(d => d.Id == id)?.Selected = true;
             }
 
             return View(model);
