@@ -13,7 +13,7 @@ namespace Valsanix.Tests
 {
     /// <summary>
     /// The site as Program and Startup start it, in the Production environment that a plain
-    /// dotnet run gives, on the database of 005_ValsanixWeb/src/wwwroot/FinalDb.json.
+    /// dotnet run gives, on the database of Valsanix.Web/wwwroot/FinalDb.json.
     /// </summary>
     [TestClass]
     public class WebTests
