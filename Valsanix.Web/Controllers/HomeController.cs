@@ -132,8 +132,8 @@ namespace Valsanix.Web.Controllers
                 Id = d.Id,
                 Destination = GetPlaceNameById(d.DestinationId),
                 Origin = GetPlaceNameById(d.OriginId),
-                DurationText = s(d.MeasuresLenght.SingleOrDefault(b => b.TravelMode == m)?.Duration ?? 0,"Duration"),
-                DistanceText = s(d.MeasuresLenght.SingleOrDefault(b => b.TravelMode == m)?.Distance ?? 0,"Distance")
+                DurationText = GetLengthText(d.MeasuresLenght.SingleOrDefault(b => b.TravelMode == m)?.Duration ?? 0, WeightMode.Duration.ToString()),
+                DistanceText = GetLengthText(d.MeasuresLenght.SingleOrDefault(b => b.TravelMode == m)?.Distance ?? 0, WeightMode.Distance.ToString())
             }).ToList();
         }
 
@@ -152,7 +152,7 @@ namespace Valsanix.Web.Controllers
         /// seconds past the last full minute are dropped: 5400 gives "1 h 30 min" and 90000 gives
         /// "1 d 1 h 0 min". Any other weight treats the value as metres.
         /// </summary>
-        internal static string s(int length, string routeWeightValue) {
+        internal static string GetLengthText(int length, string routeWeightValue) {
             if (routeWeightValue == WeightMode.Duration.ToString()) {
                 // Integer division happens before the conversion, so 59 seconds or less shows as
                 // "0 min".

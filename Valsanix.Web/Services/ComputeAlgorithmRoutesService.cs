@@ -63,13 +63,13 @@ namespace Valsanix.Web.Services
             {
                 var tspRoute = algoritm.ComputeTSPRoute(matrix);
                 // The unoptimised result is added first, followed by each optimised variant of it.
-                result.ResultRoutes.Add(NewMethod(model, tspRoute, algoritm.Name, algoritm.ShortName));
+                result.ResultRoutes.Add(CreateResultRoute(model, tspRoute, algoritm.Name, algoritm.ShortName));
 
                 foreach (var algoritOpti in _tspOpimaseRoutes.GetAllOptimalizationAlgorithms())
                 {
                     var route = algoritOpti.OptimaliseTSPPRoute(matrix, tspRoute);
 
-                    result.ResultRoutes.Add(NewMethod(model, route, algoritOpti.Name + ": " + algoritm.Name, algoritOpti.ShortName + ": " + algoritm.ShortName));
+                    result.ResultRoutes.Add(CreateResultRoute(model, route, algoritOpti.Name + ": " + algoritm.Name, algoritOpti.ShortName + ": " + algoritm.ShortName));
                 }
 
             }
@@ -94,7 +94,7 @@ namespace Valsanix.Web.Services
             return result;
         }
 
-        private ResultRoute NewMethod(IndexViewModel model, RouteTSPResult tspRoute, string name, string shortName)
+        private ResultRoute CreateResultRoute(IndexViewModel model, RouteTSPResult tspRoute, string name, string shortName)
         {
             List<ResultRoute.Route> listRoutes = new List<ResultRoute.Route>();
             for (int i = 0; i < tspRoute.AddressisRoute.Count(); i++)
