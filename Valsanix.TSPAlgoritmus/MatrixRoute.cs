@@ -10,11 +10,11 @@ namespace Valsanix.TSPAlgoritmus
         public List<Int32> placeIDs { get; set; } = new List<Int32>();
         public MatrixRoute(InputAlgoritmRoute inputAlgoritmRoute)
         {
-            int number = inputAlgoritmRoute.inputRoutes.Count();
+            int numberOfRoutes = inputAlgoritmRoute.inputRoutes.Count();
             // Each pair of places is listed once, so n pairs give d places where n = d(d-1)/2; 6
             // pairs give (7+1)/2 = 4.
-            var d = ((int)Math.Round(Math.Sqrt((1 + 8 * number))) + 1) / 2;
-            matrixRoute = new int[d, d];
+            var numberOfCity = ((int)Math.Round(Math.Sqrt((1 + 8 * numberOfRoutes))) + 1) / 2;
+            matrixRoute = new int[numberOfCity, numberOfCity];
             foreach (var route in inputAlgoritmRoute.inputRoutes)
             {
                 // Origins are added first, then new destinations, so placeIDs[i] names matrix row
@@ -31,9 +31,9 @@ namespace Valsanix.TSPAlgoritmus
                     placeIDs.Add(route.DestinationId);
                 }
             }
-            for (int i = 0; i < d; i++)
+            for (int i = 0; i < numberOfCity; i++)
             {
-                for (int j = 0; j < d; j++)
+                for (int j = 0; j < numberOfCity; j++)
                 {
                     // The diagonal stays 0, the distance from a place to itself.
                     if (i == j)
