@@ -142,7 +142,6 @@ namespace Valsanix.TSPAlgorithm
                 }
                 double skiResult = 0;
                 double sumOfResult = 0;
-                int probabilityOne = 1;
                 int probabilityTwo = 2;
                 //count((probability * number of distance from places) ^ probability_two);
                 //sum of PxD * PxD;

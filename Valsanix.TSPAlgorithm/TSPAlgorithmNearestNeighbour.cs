@@ -21,10 +21,9 @@ namespace Valsanix.TSPAlgorithm
 
             for(int startIndex = 0; startIndex < matrixRoute.placeIDs.Count(); startIndex++)
             {
-                var runNearestNeigbhour = 0;
                 var indexRoute = new Stack<int>(matrixRoute.placeIDs.Count());
                 indexRoute.Push(startIndex);
-                FindNextCity(indexRoute, runNearestNeigbhour, variousNSRoutes, matrixRoute);
+                FindNextCity(indexRoute, 0, variousNSRoutes, matrixRoute);
             }
 
             // Ties go to the first route stored with the minimal length.
@@ -62,7 +61,7 @@ namespace Valsanix.TSPAlgorithm
                 }
                 //Vstup do kondici cyklu, opakování podmínek currentCity; Rozdíl je aktuální město(nejbližší) a aktuální vypočítavní město
                 var distanceToPlace = matrixRoute.matrixRoute[indexRoute.Peek(), i];
-                var isnotNotDefaultOrEnd = false;
+                var isZeroHopFromDefaultOrEnd = false;
                 // From home or end, a zero-distance hop to another place is skipped while fewer
                 // than two of home and end are on the route.
                 if (distanceToPlace == 0 
@@ -71,9 +70,9 @@ namespace Valsanix.TSPAlgorithm
                     && matrixRoute.placeIDs[i] != matrixRoute.DefaultPlaceID && matrixRoute.placeIDs[i] != matrixRoute.EndPlaceID
                 ) 
                 { 
-                    isnotNotDefaultOrEnd = true;
+                    isZeroHopFromDefaultOrEnd = true;
                 }
-                if (isnotNotDefaultOrEnd)
+                if (isZeroHopFromDefaultOrEnd)
                     continue;
                 if (distanceToPlace < nearestPlacesLenght)
                 {
