@@ -831,8 +831,8 @@ namespace Valsanix.DataLoader.Google.Tests
 
 
 
-            RouteTSPResult resulta = new TSPAlgorithmRandom().ComputeTSPRoute(result);
-            RouteTSPResult resultA = (new TSPAlgorithmGreedy()).ComputeTSPRoute(result);
+            RouteTSPResult randomResult = new TSPAlgorithmRandom().ComputeTSPRoute(result);
+            RouteTSPResult greedyResult = new TSPAlgorithmGreedy().ComputeTSPRoute(result);
         }
 
         [TestMethod]
