@@ -51,7 +51,6 @@ namespace Valsanix.TSPAlgorithm
             // of two.
             var hopCountOnStep = new int[matrixRoute.placeIDs.Count()];
             var satisfiedRoutesIndex= new List<RouteIndex>();
-            var satisfiedRoutes = new List<int>();
             var indexPosition = 0;
             
             // A closed tour over n places needs exactly n edges.

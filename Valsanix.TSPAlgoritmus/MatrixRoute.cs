@@ -13,7 +13,7 @@ namespace Valsanix.TSPAlgoritmus
             int numberOfRoutes = inputAlgoritmRoute.inputRoutes.Count();
             // Each pair of places is listed once, so n pairs give d places where n = d(d-1)/2; 6
             // pairs give (7+1)/2 = 4.
-            var numberOfCity = ((int)Math.Round(Math.Sqrt((1 + 8 * numberOfRoutes))) + 1) / 2;
+            var numberOfCity = ((int)Math.Round(Math.Sqrt(1 + 8 * numberOfRoutes)) + 1) / 2;
             matrixRoute = new int[numberOfCity, numberOfCity];
             foreach (var route in inputAlgoritmRoute.inputRoutes)
             {
